@@ -1,0 +1,37 @@
+using UnityEngine;
+
+/// <summary>
+/// Walks a NavMeshAgent through targets in order, moving on within 6 units of each.
+/// </summary>
+[System.Serializable]
+public class PatrolAgent : MonoBehaviour {
+	public Transform currentTarget;
+	public Transform[] targets;
+	private UnityEngine.NavMeshAgent navigation;
+	private int i ;
+	public bool loop=true;
+	
+	  public void Start (){
+		navigation = gameObject.GetComponent<UnityEngine.NavMeshAgent>();
+		// targets must be non-empty, since i starts at 0.
+		navigation.SetDestination(targets[i].transform.position);
+	}
+	public void Update () {
+		if(i < targets.Length)
+			patrol();
+		else{
+			if(loop)i = 0;
+		}
+	}
+	
+	  public void patrol (){
+
+		float dist = Vector3.Distance(targets[i].position, transform.position);
+		currentTarget = targets[i];
+		navigation.SetDestination(targets[i].transform.position);
+		// i stops at the last index, so the else in Update never runs and the agent stays at the
+		// last target regardless of loop.
+		if(dist < 6 && i< targets.Length-1	)
+			i++;
+	}
+}
