@@ -92,6 +92,7 @@ namespace UnityEngine {
 				Frame();
 		}
 
+		// A frame that loads a level runs the new scene's first frame too.
 		public static void Frame() {
 			Time.deltaTime = Time.timeScale / 60;
 			Time.time += Time.deltaTime;
@@ -130,6 +131,7 @@ namespace UnityEngine {
 				Application.loadedLevel = Application.pending;
 				Application.pending = -1;
 				Application.build(Application.loadedLevel);
+				Frame();
 			}
 		}
 

@@ -75,7 +75,7 @@ namespace UnityEngine {
 
 		static float Degrees(double radians) {
 			double d = radians * 180 / Math.PI;
-			return (float)(d < 0 ? d + 360 : d);
+			return (float)(d < -1e-4 ? d + 360 : Math.Abs(d));
 		}
 
 		public static Quaternion Inverse(Quaternion q) { return new Quaternion(-q.x, -q.y, -q.z, q.w); }

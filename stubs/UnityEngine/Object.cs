@@ -21,7 +21,7 @@ namespace UnityEngine {
 
 	public class GameObject : Object {
 		public static List<GameObject> all = new List<GameObject>();	// (host) the objects of the scene
-		internal List<Component> components = new List<Component>();
+		public List<Component> components = new List<Component>();	// (host)
 		public bool active = true;
 		public string tag = "Untagged";
 		public int layer;
