@@ -29,9 +29,8 @@ public class PatrolAgent : MonoBehaviour {
 		float dist = Vector3.Distance(targets[i].position, transform.position);
 		currentTarget = targets[i];
 		navigation.SetDestination(targets[i].transform.position);
-		// i stops at the last index, so the else in Update never runs and the agent stays at the
-		// last target regardless of loop.
-		if(dist < 6 && i< targets.Length-1	)
+		// Past the last target i reaches targets.Length, and Update starts over where loop is set.
+		if(dist < 6 && i< targets.Length	)
 			i++;
 	}
 }
