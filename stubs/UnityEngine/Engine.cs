@@ -127,7 +127,6 @@ namespace UnityEngine {
 				foreach (GameObject g in GameObject.all)
 					g.destroyed = true;
 				GameObject.all.Clear();
-				routines.Clear();
 				Application.loadedLevel = Application.pending;
 				Application.pending = -1;
 				Application.build(Application.loadedLevel);
