@@ -38,7 +38,7 @@ namespace UnityEngine {
 		public Animation animation { get { return GetComponent<Animation>(); } }
 		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
 		internal override bool alive { get { return !destroyed && (transform.parent == null || transform.parent.gameObject.alive); } }
-		internal bool activeInHierarchy { get { return active && alive && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); } }
+		internal bool activeInHierarchy { get { return active && !destroyed && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); } }
 
 		public void SetActive(bool value) {
 			active = value;
