@@ -86,11 +86,12 @@ public class AI_Script : MonoBehaviour {
 		// RaceFinishTime.
 		timeCount = (Time.time-time)-1;
 		Vector3 target = default(Vector3);
-		// While bol1 is set no target is computed, so steering aims at the zero vector.
+		// While bol1 is set the car steers past the active waypoint toward the next one.
 		if(!bol1){
 				target = activeWayPoint.CalculateTargetPosition(transform.position);
 				route = 1;
 			}
+		else target = activeWayPoint.CalculatePosition(transform.position);
 
 	 	
 		UpdateWithTargetPosition(target);

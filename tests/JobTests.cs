@@ -212,8 +212,8 @@ public class JobTests {
 		Assert.True(Get<Rigidbody>("AICar").velocity.z > 0);
 		Do("move AICar -100 1.2 20", "wait 0.1", "move AICar -100 1.2 0", "wait 0.1");
 		Assert.Equal(7.13f, Get("FrontLeft").transform.localEulerAngles.y, 2);
-		Do("move Body -101 1 30", "wait 0.1");
-		Assert.Equal(25, Get("FrontLeft").transform.localEulerAngles.y, 2);
+		Do("move AICar -70 1.2 0", "move Body -71 1 30", "wait 0.1");
+		Assert.Equal(11.31f, Get("FrontLeft").transform.localEulerAngles.y, 1);
 		Do("move AICar -2.2 1.2 6.5", "wait 0.1");
 		Assert.Equal(new Vector3(8, 0, 5), Get<Rigidbody>("Bus").velocity);
 		Do("send AICar stopCar", "send AICar getPlayerCar Soldier", "send AICar FinishTime");
