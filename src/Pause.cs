@@ -146,6 +146,8 @@ public class Pause : MonoBehaviour {
         // The wait comes before time is slowed. WaitForSeconds counts scaled time, so at 0.001
         // this 0.2 s wait would last about 200 s.
         yield return new WaitForSeconds(0.2f);
+        // Resume may have closed the window during the wait.
+        if (!pasuseWindow.active) yield break;
 
         // Time is slowed to 0.001 rather than stopped at 0.
         Time.timeScale = 0.001f;

@@ -136,6 +136,9 @@ public class JobTests {
 		Assert.Equal(1, Time.timeScale);
 		Assert.False(Get("PauseWindow").active);
 		Assert.Equal("resume", Get<GUITexture>("Resume").texture.name);
+		Do("tap 760 432", "tap 400 288", "wait 0.3");
+		Assert.Equal(1, Time.timeScale);
+		Assert.False(Pause.isPaused);
 	}
 
 	[Fact]
