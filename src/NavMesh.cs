@@ -16,9 +16,8 @@ public class NavMesh : MonoBehaviour {
 	public void Update () {
 		UnityEngine.NavMeshAgent nav = gameObject.GetComponent<UnityEngine.NavMeshAgent>();
 		nav.SetDestination(target.transform.position);
-		// remainingDistance can read 0 while a path is still pending, which selects the firing
-		// animation.
-		if(nav.remainingDistance>8){
+		// remainingDistance can read 0 while a path is still pending, so a pending path walks.
+		if(nav.pathPending || nav.remainingDistance>8){
 			animation.Play("Walking");
 		}else{
 		animation.Play("Fire_standing");

@@ -265,6 +265,10 @@ public class JobTests {
 		Load("TheCity");
 		Assert.Equal(Get("Bus").transform.position, Get<NavMeshAgent>("Soldier").destination);
 		Assert.Equal("Walking", Get<Animation>("Soldier").playing);
+		Get<NavMeshAgent>("Soldier").pathPending = true;
+		Do("wait 0.1");
+		Assert.Equal("Walking", Get<Animation>("Soldier").playing);
+		Get<NavMeshAgent>("Soldier").pathPending = false;
 		Do("move Soldier 7 1.5 0", "wait 0.1");
 		Assert.Equal("Fire_standing", Get<Animation>("Soldier").playing);
 	}

@@ -49,7 +49,8 @@ namespace UnityEngine {
 
 	public class NavMeshAgent : Component {
 		public Vector3 destination;
-		public float remainingDistance { get { return Vector3.Distance(transform.position, destination); } }
+		public bool pathPending;	// (host) the path is still being worked out; remainingDistance reads 0 meanwhile
+		public float remainingDistance { get { return pathPending ? 0 : Vector3.Distance(transform.position, destination); } }
 
 		public bool SetDestination(Vector3 target) {
 			destination = target;
