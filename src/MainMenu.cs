@@ -70,17 +70,15 @@ public class MainMenu : MonoBehaviour {
 	
 
 	  public void Update (){
-		// GetKey holds true every frame the key is down, so the ad call repeats while Escape is
-		// held.
-		if (Input.GetKey(KeyCode.Escape)) {
+		// GetKeyDown is true only on the frame Escape goes down, so the ad shows once a press.
+		if (Input.GetKeyDown(KeyCode.Escape)) {
 				ShowAds.ShowStartApp();
 				exitPanel.SetActive(true);
 				}
 				
 			if (Application.platform == RuntimePlatform.Android) {
-            // On Android a second Escape check also starts level_to_load, again once per held
-            // frame.
-            if (Input.GetKey(KeyCode.Escape)) {
+            // On Android a second Escape check also starts level_to_load, again once a press.
+            if (Input.GetKeyDown(KeyCode.Escape)) {
                 exitPanel.SetActive(true);
                 StartCoroutine(level_to_load());
             }
@@ -93,9 +91,8 @@ public class MainMenu : MonoBehaviour {
 				{
 					if(play.HitTest(touch.position))
 					{
-						// The play click respects the music setting, not the sound setting used by
-						// other buttons.
-						if(PlayerPrefs.GetInt("MusicON")== 0){
+						// The play click respects the sound setting, like the other buttons.
+						if(PlayerPrefs.GetInt("Sound")== 0){
 							audio.PlayOneShot(button_click);
 						}else if(PlayerPrefs.GetInt("MusicON")== 1){
 							audio.Stop();

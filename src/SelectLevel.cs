@@ -40,9 +40,8 @@ public class SelectLevel : MonoBehaviour {
         // Runs every frame. Indices 0..unlocked must exist in both lockedImg and levels.
         lock_unlock();
 
-        // GetKey stays true while the key is held, so a new load coroutine starts on each of those
-        // frames.
-        if (Application.platform == RuntimePlatform.Android && Input.GetKey(KeyCode.Escape))
+        // GetKeyDown is true only on the frame the key goes down, so a press starts one load.
+        if (Application.platform == RuntimePlatform.Android && Input.GetKeyDown(KeyCode.Escape))
 
             StartCoroutine(level_to_load());
 

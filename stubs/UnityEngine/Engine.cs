@@ -22,7 +22,7 @@ namespace UnityEngine {
 		public static int touchCount { get { return touches.Length; } }
 
 		public static bool GetMouseButtonDown(int button) { return button == 0 && mouseDown; }
-		public static bool GetKey(KeyCode code) { return code == key; }
+		public static bool GetKeyDown(KeyCode code) { return code == key; }	// the host holds a key for one frame
 	}
 
 	public static class Time {
