@@ -27,7 +27,7 @@ public class AI_Script : MonoBehaviour {
 	bool collion = false;
 	float _originalRotX;
 	float _originalRotZ;
-	bool bol1 = false;
+	bool steerToNext = false;
 	
 	bool reset = false;
 	int path = 0;
@@ -86,8 +86,8 @@ public class AI_Script : MonoBehaviour {
 		// RaceFinishTime.
 		timeCount = (Time.time-time)-1;
 		Vector3 target = default(Vector3);
-		// While bol1 is set the car steers past the active waypoint toward the next one.
-		if(!bol1){
+		// While steerToNext is set the car steers past the active waypoint toward the next one.
+		if(!steerToNext){
 				target = activeWayPoint.CalculateTargetPosition(transform.position);
 				route = 1;
 			}
@@ -116,23 +116,23 @@ public class AI_Script : MonoBehaviour {
 
 		
 		if (Physics.Raycast (new Vector3(frontLeftWheel.transform.position.x, frontLeftWheel.transform.position.y+0.6f, frontLeftWheel.transform.position.z), forwardVector, out hit, 40, layerMask)){
-			// path limits the bol1 toggle to once per waypoint; both rays hitting the same "Body"
-			// in one frame toggle only once because the first sets path.
+			// path limits the steerToNext toggle to once per waypoint; both rays hitting the same
+			// "Body" in one frame toggle only once because the first sets path.
 			if(hit.collider.gameObject.name == "Body" && path==0){
-				if(bol1)
-					bol1 = false;
+				if(steerToNext)
+					steerToNext = false;
 				else
-					bol1 = true;
+					steerToNext = true;
 				path = 1;
 			}
 		}
 				
 		if (Physics.Raycast (new Vector3(frontRightWheel.transform.position.x, frontRightWheel.transform.position.y+0.6f, frontRightWheel.transform.position.z), forwardVector, out hit, 40, layerMask)){
 			if(hit.collider.gameObject.name == "Body" && path==0){
-				if(bol1)
-					bol1 = false;
+				if(steerToNext)
+					steerToNext = false;
 				else
-					bol1 = true;
+					steerToNext = true;
 				path = 1;
 			}
 		}
