@@ -171,13 +171,13 @@ public class AI_Script : MonoBehaviour {
 		
 	 public IEnumerator ResetCar() {
 		if(reset){
-		// Near the waypoint it turns with CalculateTargetRotation2, farther away with
+		// Near the waypoint it turns with CalculateNextRotation, farther away with
 		// CalculateTargetRotation.
 		if(Vector3.Distance(transform.position, activeWayPoint.transform.position) < 10){
 
 			yield return new WaitForSeconds(3);
 			if(route==1)
-				rigidbody.MoveRotation(activeWayPoint.CalculateTargetRotation2(transform.position));
+				rigidbody.MoveRotation(activeWayPoint.CalculateNextRotation(transform.position));
 		}else{
 			yield return new WaitForSeconds(3);		
 			if(route==1)

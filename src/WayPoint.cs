@@ -25,7 +25,7 @@ public class WayPoint : MonoBehaviour {
          return transform.rotation;
     }
 
-    public virtual Quaternion CalculateTargetRotation2(Vector3 position)
+    public virtual Quaternion CalculateNextRotation(Vector3 position)
     {
         return next.transform.rotation;
     }

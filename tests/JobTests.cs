@@ -254,7 +254,7 @@ public class JobTests {
 		Assert.Equal(start.transform.position, start.CalculateTargetPosition(new Vector3(-100, 1, 40)));
 		Assert.Equal(start.next.transform.position, start.CalculateTargetPosition(new Vector3(-100, 1, 25)));
 		Assert.Equal(0, start.CalculateTargetRotation(Vector3.zero).eulerAngles.y, 2);
-		Assert.Equal(90, start.CalculateTargetRotation2(Vector3.zero).eulerAngles.y, 2);
+		Assert.Equal(90, start.CalculateNextRotation(Vector3.zero).eulerAngles.y, 2);
 		Do("send WayPoint1 OnDrawGizmosSelected", "send WayPoint1 OnDrawGizmos");
 		Assert.Equal(1, Printed("gizmo line (-100.00, 1.00, 20.00) to (-90.00, 1.00, 80.00) RGBA(0, 1, 0, 1)"));
 		Assert.Equal(1, Printed("gizmo icon Waypoint.tif at (-100.00, 1.00, 20.00)"));
