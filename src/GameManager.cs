@@ -24,7 +24,7 @@ public class GameManager : MonoBehaviour {
 	public GUITexture tapTexture;
 	[System.NonSerialized]
 	public static bool screenTapped;
-	bool timeLess;
+	bool hasTimeLeft;
 	
 	
 	 	/// <summary>
@@ -32,7 +32,7 @@ public class GameManager : MonoBehaviour {
 	 	/// entries; a level above 4 shows no mission and leaves instrution true, freezing Update.
 	 	/// </summary>
 	 	public IEnumerator Start () {
-	 		timeLess =true;
+	 		hasTimeLeft =true;
 		is_game_over = false;
 		screenTapped= false;
 		Debug.Log("LEVELSELECET"+PlayerPrefs.GetInt("level"));
@@ -107,17 +107,16 @@ public class GameManager : MonoBehaviour {
 	}
 
 	  public void Update (){
-		var oneTime = true;
 		if(instrution)
 			return;
 		if(Input.GetMouseButtonDown(0))
 				{tapTexture.active=false;screenTapped= true;}
-		if(!is_game_over && screenTapped==oneTime)
+		if(!is_game_over && screenTapped)
 		completionTime -= Time.deltaTime;
 		// 125.4 seconds shows as "02 : 05".
 		timer.text ="TIME  " + System.String.Format("{0:00} : {1:00}", (UnityScript.Lang.UnityBuiltins.parseInt(completionTime/60)), (UnityScript.Lang.UnityBuiltins.parseInt(completionTime%60)));
-		// timeLess makes the failure, slowdown and ad happen only once.
-		if (completionTime <= 0 && timeLess ==oneTime){
+		// hasTimeLeft makes the failure, slowdown and ad happen only once.
+		if (completionTime <= 0 && hasTimeLeft){
 			taskFail.active = true;
 			// Near-zero timeScale stops play but still lets coroutines and input run in the end
 			// menus.
@@ -125,7 +124,7 @@ public class GameManager : MonoBehaviour {
 			completionTime = 0;
 			is_game_over = true;
 			screenTapped= false;
-			timeLess=false;
+			hasTimeLeft=false;
 			ShowAds.ShowHeyzapp();
 		}
 		if ( mission_Status == 0)
