@@ -85,7 +85,7 @@ public class AI_Script : MonoBehaviour {
 		// Seconds since time (always 0 here) minus one; FinishTime copies this into
 		// RaceFinishTime.
 		timeCount = (Time.time-time)-1;
-		Vector3 target = default(Vector3);
+		Vector3 target;
 		// While steerToNext is set the car steers past the active waypoint toward the next one.
 		if(!steerToNext){
 				target = activeWayPoint.CalculateTargetPosition(transform.position);
@@ -110,7 +110,7 @@ public class AI_Script : MonoBehaviour {
 	
 	
 	  public void Update  (){
-		Vector3 forwardVector = new Vector3(transform.forward.x,transform.forward.y,transform.forward.z) * 40;
+		Vector3 forwardVector = transform.forward * 40;
 	
 		RaycastHit hit;
 

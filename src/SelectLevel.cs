@@ -26,8 +26,7 @@ public class SelectLevel : MonoBehaviour {
 
         // The highest unlocked level index. A missing key reads as 0, so the first level is always
         // open.
-        int level = PlayerPrefs.GetInt("MissionClear");
-        unlocked = level;
+        unlocked = PlayerPrefs.GetInt("MissionClear");
         Debug.Log(unlocked);
 
         laoding.active = false;

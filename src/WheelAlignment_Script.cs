@@ -10,7 +10,7 @@ public class WheelAlignment_Script : MonoBehaviour {
 	void Update () 
 	{
 		
-		RaycastHit hit= new RaycastHit();
+		RaycastHit hit;
 		Vector3 ColliderCenterPoint = CorrespondingCollider.transform.TransformPoint(CorrespondingCollider.center);
 		
 		// The ray runs from the collider centre, down along the car's up axis, for suspension
@@ -31,7 +31,7 @@ public class WheelAlignment_Script : MonoBehaviour {
 		// rpm × 360° / 60 s = 6° per second per rpm. For example, 100 rpm turns the wheel 600°
 		// each second.
 		RotationValue += CorrespondingCollider.rpm * 6 * Time.deltaTime;
-		WheelHit GroundHit = new WheelHit();
+		WheelHit GroundHit;
 		CorrespondingCollider.GetGroundHit(out GroundHit);
 	}
 	
